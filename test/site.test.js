@@ -65,6 +65,9 @@ test('the page writes its form with id, method and the bare page path only', asy
     assert.equal(response.status, 200);
     assert.match(await response.text(), /<form id="form1" method="post" action="\/Index.aspx">/);
   }
+  // Path info after the page name stays in the action, encoded as an attribute value.
+  const response = await fetch(`${base}/Index.aspx/a"b`);
+  assert.match(await response.text(), /<form id="form1" method="post" action="\/Index.aspx\/a&quot;b">/);
 });
 
 test('the search box shows the matches of its text, without regard to case', async () => {

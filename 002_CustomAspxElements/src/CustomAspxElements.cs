@@ -199,7 +199,7 @@ namespace CustomAspxElements
             output.WriteAttribute("method", this.Method);
             // Request.Path holds no query string, so a postback goes to the bare page path and any
             // query values are dropped.
-            output.WriteAttribute("action", System.Web.HttpContext.Current.Request.Path);
+            output.WriteAttribute("action", System.Web.HttpContext.Current.Request.Path, true);
         }
     }
 }
