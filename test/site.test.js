@@ -15,7 +15,7 @@ before(async () => {
     });
   });
   base = `http://127.0.0.1:${port}`;
-  server = spawn('bash', [`${__dirname}/../001_AjaxExample/serve`, port], { detached: true, stdio: ['ignore', 'ignore', 'inherit'] });
+  server = spawn('bash', [`${__dirname}/../AjaxExample/serve`, port], { detached: true, stdio: ['ignore', 'ignore', 'inherit'] });
   // The build and the first compile of the page take a while.
   for (let tries = 0; !(await fetch(`${base}/Index.aspx`).then(r => r.ok, () => false)); tries++) {
     assert.ok(tries < 300, 'the site did not answer within 300 s');
